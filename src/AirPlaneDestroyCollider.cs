@@ -1,0 +1,8 @@
+using UnityEngine;
+
+public class AirPlaneDestroyCollider : MonoBehaviour {
+
+	public ColliderTypes colliderType;
+
+	
+}
