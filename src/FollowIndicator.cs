@@ -3,7 +3,6 @@ using CyroRex;
 using ParkingGame.GameConfiguration;
 using ParkingGame.Gameplay;
 using ParkingGame.Levels;
-using ParkingGame.Localization;
 using UnityEngine;
 
 public class FollowIndicator : MonoBehaviour

@@ -2,7 +2,6 @@ using UnityEngine;
 using System.Collections.Generic;
 using ParkingGame.Levels;
 using ParkingGame;
-using ParkingGame.Managers;
 
 
 namespace CyroRex

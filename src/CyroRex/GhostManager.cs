@@ -219,7 +219,7 @@ namespace CyroRex
 		{
 			if(_ghostCar)
 			{
-				if(_ghostCar.state == GhostPlayer.State.None)
+				if(_ghostCar.state == GhostPlayer.State.idle)
 				{
 					_ghostCar.Invoke("Play", delay);
 				}

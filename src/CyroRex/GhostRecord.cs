@@ -1,4 +1,3 @@
-using Polenter.Serialization;
 using UnityEngine;
 
 namespace CyroRex

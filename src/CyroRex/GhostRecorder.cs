@@ -2,7 +2,6 @@ using System;
 using CyroRex;
 using ParkingGame;
 using ParkingGame.Gameplay;
-using Polenter.Serialization;
 using UnityEngine;
 using Random = UnityEngine.Random;
 

@@ -1,5 +1,4 @@
 using System;
-using Polenter.Serialization;
 
 namespace CyroRex
 {
