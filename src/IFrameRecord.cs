@@ -1,0 +1,4 @@
+public interface IFrameRecord
+{
+    float FrameTime { get; }
+}

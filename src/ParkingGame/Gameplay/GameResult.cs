@@ -1,0 +1,8 @@
+namespace ParkingGame.Gameplay
+{
+    public enum GameResult
+    {
+        Failed,
+        Finished
+    }
+}

@@ -1,0 +1,10 @@
+namespace ParkingGame.Gameplay
+{
+    public enum GameState
+    {
+        NotStarted,
+        Playing,
+        CheckingContinue,
+        Finished
+    }
+}

@@ -1,0 +1,6 @@
+namespace ParkingGame.Levels
+{
+    public class VehiclePlacement : LevelElement
+    {
+    }
+}

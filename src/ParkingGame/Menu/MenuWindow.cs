@@ -1,0 +1,8 @@
+using UnityEngine;
+
+namespace ParkingGame.Menu
+{
+    public class MenuWindow : MonoBehaviour
+    {
+    }
+}

@@ -1,0 +1,7 @@
+public interface ICachedInterstitial
+{
+	bool IsCached { get; }
+	bool IsAdShowed { get; }
+	void CacheInterstitial(string variant);
+	bool IsInterstitialCached();
+}

@@ -1,0 +1,8 @@
+public interface IVideoTracking
+{
+	event AdActionString VideoCachedSuccessfulEvent;
+	event AdActionString VideoCachedFailEvent;
+	event AdActionString VideoClickEvent;
+	event AdActionString VideoDisplayEvent;
+	event AdActionDoubleString GetVideoRequestEvent;
+}

@@ -1,0 +1,8 @@
+namespace PortCustoms
+{
+    public enum PortAnimationTransformType
+    {
+        Position,
+        Rotation
+    }
+}

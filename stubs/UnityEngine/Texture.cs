@@ -1,0 +1,18 @@
+// Stand-in for Unity's UnityEngine.Texture and Texture2D: a named image asset (not decoded).
+namespace UnityEngine
+{
+    public class Texture : Object
+    {
+        public virtual int width { get; set; }
+        public virtual int height { get; set; }
+    }
+
+    public class Texture2D : Texture
+    {
+        public Texture2D(int width, int height)
+        {
+            this.width = width;
+            this.height = height;
+        }
+    }
+}
