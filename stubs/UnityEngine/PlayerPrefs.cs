@@ -27,21 +27,6 @@ namespace UnityEngine
             prefs = null;
         }
 
-        public static bool HasKey(string key)
-        {
-            return Prefs.ContainsKey(key);
-        }
-
-        public static void DeleteKey(string key)
-        {
-            Prefs.Remove(key);
-        }
-
-        public static void DeleteAll()
-        {
-            Prefs.Clear();
-        }
-
         public static string GetString(string key, string defaultValue = "")
         {
             string value;

@@ -4,11 +4,9 @@ namespace UnityEngine
     public static class SystemInfo
     {
         public static int systemMemorySize { get; set; }
-        public static int graphicsMemorySize { get; set; }
         public static int processorCount { get; set; }
         public static string deviceModel { get; set; }
         public static string deviceUniqueIdentifier { get; set; }
-        public static string operatingSystem { get; set; }
 
         static SystemInfo()
         {
@@ -18,11 +16,9 @@ namespace UnityEngine
         internal static void ResetStandIn()
         {
             systemMemorySize = 4096;
-            graphicsMemorySize = 1024;
             processorCount = 4;
             deviceModel = "PC";
             deviceUniqueIdentifier = "00000000-0000-0000-0000-000000000000";
-            operatingSystem = System.Runtime.InteropServices.RuntimeInformation.OSDescription;
         }
     }
 }
