@@ -5,13 +5,14 @@ public class GameObjectAnimation : MonoBehaviour
     public Vector3 startPosition;
     public Vector3 endPosition;
     public float animationTime = 0.5f;
+    public bool toggle; // Play at the end plays back (MessageBubble's slide in, then out)
 
     float progress;
     float direction;
 
     public void Play()
     {
-        direction = 1;
+        direction = toggle && direction == 0 && progress == 1 ? -1 : 1;
     }
 
     public void PlayReverse()

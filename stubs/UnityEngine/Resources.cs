@@ -1,7 +1,10 @@
 // Stand-in for Unity's UnityEngine.Resources: files under Resources/ beside the assembly, and assets a host registers.
 using System;
 using System.Collections.Generic;
+using System.Globalization;
 using System.IO;
+using System.Linq;
+using System.Reflection;
 
 namespace UnityEngine
 {
@@ -52,6 +55,8 @@ namespace UnityEngine
                 {
                     if (Array.IndexOf(imageExtensions, Path.GetExtension(file).ToLowerInvariant()) >= 0)
                         asset = new Texture2D(0, 0);
+                    else if (Path.GetExtension(file) == ".asset")
+                        asset = ReadAsset(file);
                     else
                         asset = new TextAsset(File.ReadAllBytes(file));
                     asset.name = name;
@@ -61,6 +66,21 @@ namespace UnityEngine
                     return asset;
             }
             return null;
+        }
+
+        // A ScriptableObject asset, Unity's YAML kept plain: "m_Script: <type full name>", then "field: value" lines.
+        static Object ReadAsset(string file)
+        {
+            Dictionary<string, string> values = File.ReadAllLines(file).Where(l => l.Contains(':')).ToDictionary(l => l.Substring(0, l.IndexOf(':')).Trim(), l => l.Substring(l.IndexOf(':') + 1).Trim());
+            Type type = AppDomain.CurrentDomain.GetAssemblies().Select(a => a.GetType(values["m_Script"])).First(t => t != null);
+            Object asset = (Object)Activator.CreateInstance(type, true);
+            foreach (KeyValuePair<string, string> pair in values)
+            {
+                FieldInfo field = type.GetField(pair.Key);
+                if (field != null)
+                    field.SetValue(asset, field.FieldType.IsEnum ? Enum.Parse(field.FieldType, pair.Value) : Convert.ChangeType(pair.Value, field.FieldType, CultureInfo.InvariantCulture));
+            }
+            return asset;
         }
     }
 }

@@ -1,4 +1,5 @@
-// Stand-in for Unity's UnityEngine.TextAsset: the bytes of a file under Resources/.
+// Stand-in for Unity's UnityEngine.TextAsset: the bytes of a file under Resources/ or given by a host.
+using System;
 using System.Text;
 
 namespace UnityEngine
@@ -7,9 +8,9 @@ namespace UnityEngine
     {
         readonly byte[] data;
 
-        internal TextAsset(byte[] data)
+        public TextAsset(ReadOnlySpan<byte> bytes)
         {
-            this.data = data;
+            data = bytes.ToArray();
         }
 
         public byte[] bytes { get { return (byte[])data.Clone(); } }

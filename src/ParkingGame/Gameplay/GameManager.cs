@@ -73,8 +73,8 @@ namespace ParkingGame.Gameplay
             PlaceVehicle();
             ElapsedTime = PenaltyTime = 0;
             IsLevelLoaded = true;
-            Raise(LevelLoaded);
             Raise(VehicleLoaded);
+            Raise(LevelLoaded);
         }
 
         public void StartGame()
