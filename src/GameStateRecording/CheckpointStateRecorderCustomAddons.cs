@@ -83,6 +83,7 @@ namespace GameStateRecording
                 checkpointVisitRecorded = false;
             }
 
+            checkpointState.scriptEnabledChanges.RemoveToTime(time);
             lastEnabledValue = checkpoint.enabled;
         }
 
