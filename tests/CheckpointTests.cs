@@ -183,14 +183,7 @@ public class CheckpointTests : Scene
         car = Level();
         Add<FollowIndicator>().carIndicator = Add<TranslatePosition>();
         Add<GhostManager>().loadGhostAssetOnStart = ghost;
-        GameObject g = new GameObject("Ghost");
-        g.SetActive(false);
-        g.AddComponent<Rigidbody>();
-        GhostPlayer player = g.AddComponent<GhostPlayer>();
-        player.wheelsTrans = new Transform[0];
-        player.bodyTrans = Child(g, "Body").transform;
-        player.bodyTrans.localPosition = new Vector3(-40, 0, 0);
-        Resources.Register("Ghosts/Ghost_" + GameSettings.Instance.levelSettings.VehicleType, g);
+        GhostPrefab();
         GameObject holder = new GameObject("Arrows");
         holder.SetActive(false);
         WaypointArrow arrow = holder.AddComponent<WaypointArrow>();
@@ -201,7 +194,10 @@ public class CheckpointTests : Scene
         holder.SetActive(true);
         Checkpoint c = AddCheckpoint<Checkpoint>(0, new Vector3(20, 0, 0));
         Add<GameFinishMonitor>().transform.position = new Vector3(20, 0, 40);
-        LoadAndStart(); Seconds(3);
+        LoadAndStart();
+        if (ghost)
+            GhostManager.Instance.ghostCar.transform.position = new Vector3(-40, 0, 0);
+        Seconds(3);
         Transform tip = car.transform.GetChild(car.transform.childCount - 1).GetChild(0);
         Near(87.1f, tip.eulerAngles.y);
         Enter(c, car); Seconds(1.2f);

@@ -32,16 +32,7 @@ public class GhostTests : Scene
         follow.carIndicator = Child(follow.gameObject, "CarIndicator").AddComponent<TranslatePosition>();
         GhostManager ghosts = Add<GhostManager>();
         ghosts.recordOnStart = ghosts.saveOnGameFinish = record;
-        GameObject prefab = new GameObject("Ghost_FordGT2005");
-        prefab.SetActive(false);
-        prefab.layer = LayerMask.NameToLayer("GhostCar");
-        prefab.AddComponent<Rigidbody>();
-        prefab.AddComponent<BoxCollider>();
-        GhostPlayer ghost = prefab.AddComponent<GhostPlayer>();
-        ghost.bodyTrans = prefab.transform;
-        ghost.cameraTransform = Child(prefab, "Camera").transform;
-        ghost.wheelsTrans = Enumerable.Range(0, 4).Select(i => Child(prefab, "Wheel" + i).transform).ToArray();
-        Resources.Register("Ghosts/Ghost_FordGT2005", prefab);
+        GhostPrefab();
         return car;
     }
 

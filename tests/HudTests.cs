@@ -121,13 +121,8 @@ public class HudTests : Scene
         indicator.gameObjectAnimation = hud.AddComponent<GameObjectAnimation>();
         indicator.gameObjectAnimation.endPosition = Vector3.up;
         Add<FollowVehicleFinish>();
-        GameObject ghost = new GameObject("Ghost");
-        ghost.SetActive(false);
-        ghost.AddComponent<Rigidbody>();
-        GhostPlayer player = ghost.AddComponent<GhostPlayer>();
-        player.wheelsTrans = new Transform[0];
-        player.bodyTrans = Child(ghost, "Body").transform;
-        Resources.Register("Ghosts/Ghost_CAT660", ghost);
+        GameSettings.Instance.levelSettings.VehicleType = VehicleType.CAT660;
+        GhostPrefab();
         EngineLoop.Step();
         GameManager.Instance.LoadLevel();
         Quaternion q = Quaternion.identity;

@@ -1,5 +1,6 @@
 using System;
 using System.IO;
+using CyroRex;
 using ParkingGame;
 using ParkingGame.Gameplay;
 using ParkingGame.Levels;
@@ -64,6 +65,24 @@ public abstract class Scene : IDisposable
         collider.layer = root.layer;
         collider.AddComponent<BoxCollider>();
         return root.AddComponent<Car>();
+    }
+
+    // The ghost car's prefab "Ghosts/Ghost_<vehicle>": GhostPlayer with its body, camera and four wheels, on "GhostCar".
+    public static GhostPlayer GhostPrefab()
+    {
+        GameObject prefab = new GameObject("Ghost");
+        prefab.SetActive(false);
+        prefab.layer = LayerMask.NameToLayer("GhostCar");
+        prefab.AddComponent<Rigidbody>();
+        prefab.AddComponent<BoxCollider>();
+        GhostPlayer ghost = prefab.AddComponent<GhostPlayer>();
+        ghost.bodyTrans = prefab.transform;
+        ghost.cameraTransform = Child(prefab, "Camera").transform;
+        ghost.wheelsTrans = new Transform[4];
+        for (int i = 0; i < 4; i++)
+            ghost.wheelsTrans[i] = Child(prefab, "Wheel" + i).transform;
+        Resources.Register("Ghosts/Ghost_" + GameSettings.Instance.levelSettings.VehicleType, prefab);
+        return ghost;
     }
 
     public static GameObject Child(GameObject parent, string name)
