@@ -54,14 +54,14 @@ namespace AerServ
 			Calls.Add("ShowInterstitialForPlc(" + plc + ")");
 		}
 
-		public static bool Deliver(string plc, int eventType, string args = "")
+		public static bool Deliver(string plc, int eventType)
 		{
 			OnAerServEvent callback;
 			if(!callbacks.TryGetValue(plc, out callback))
 			{
 				return false;
 			}
-			callback(eventType, args);
+			callback(eventType, "");
 			return true;
 		}
 	}

@@ -6,11 +6,9 @@ namespace UnityEngine
         public ContactPoint(Vector3 point, Vector3 normal)
         {
             this.point = point;
-            this.normal = normal;
         }
 
         public Vector3 point { get; }
-        public Vector3 normal { get; }
     }
 
     public class Collision

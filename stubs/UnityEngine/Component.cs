@@ -1,6 +1,4 @@
 // Stand-in for Unity's UnityEngine.Component and Behaviour: the owner object, component lookup, enabled with OnEnable/OnDisable.
-using System;
-
 namespace UnityEngine
 {
     public class Component : Object
@@ -11,14 +9,9 @@ namespace UnityEngine
         public Transform transform { get { return gameObject.transform; } }
 
         public T GetComponent<T>() { return gameObject.GetComponent<T>(); }
-        public Component GetComponent(Type type) { return gameObject.GetComponent(type); }
-        public T[] GetComponents<T>() { return gameObject.GetComponents<T>(); }
-        public Component[] GetComponents(Type type) { return gameObject.GetComponents(type); }
         public T GetComponentInChildren<T>() { return gameObject.GetComponentInChildren<T>(); }
-        public Component GetComponentInChildren(Type type) { return gameObject.GetComponentInChildren(type); }
         public T[] GetComponentsInChildren<T>() { return gameObject.GetComponentsInChildren<T>(); }
         public T GetComponentInParent<T>() { return gameObject.GetComponentInParent<T>(); }
-        public Component[] GetComponentsInChildren(Type type) { return gameObject.GetComponentsInChildren(type); }
 
         internal virtual bool IsEnabled { get { return true; } }
 

@@ -54,13 +54,8 @@ namespace UnityEngine
         }
 
         public T GetComponent<T>() { return components.OfType<T>().FirstOrDefault(); }
-        public Component GetComponent(Type type) { return components.FirstOrDefault(type.IsInstanceOfType); }
-        public T[] GetComponents<T>() { return components.OfType<T>().ToArray(); }
-        public Component[] GetComponents(Type type) { return components.Where(type.IsInstanceOfType).ToArray(); }
         public T GetComponentInChildren<T>() { return InChildren().OfType<T>().FirstOrDefault(); }
-        public Component GetComponentInChildren(Type type) { return InChildren().FirstOrDefault(type.IsInstanceOfType); }
         public T[] GetComponentsInChildren<T>() { return InChildren().OfType<T>().ToArray(); }
-        public Component[] GetComponentsInChildren(Type type) { return InChildren().Where(type.IsInstanceOfType).ToArray(); }
 
         public T GetComponentInParent<T>()
         {

@@ -18,18 +18,6 @@ namespace UnityEngine
             layers[18] = "TrafficCar";
         }
 
-        public int value { get; set; }
-
-        public static implicit operator int(LayerMask mask)
-        {
-            return mask.value;
-        }
-
-        public static implicit operator LayerMask(int intVal)
-        {
-            return new LayerMask { value = intVal };
-        }
-
         public static int NameToLayer(string layerName)
         {
             return System.Array.IndexOf(layers, layerName);

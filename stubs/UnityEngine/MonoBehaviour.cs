@@ -25,11 +25,6 @@ namespace UnityEngine
             EngineLoop.StopCoroutines(this, c => c.methodName == methodName);
         }
 
-        public void StopCoroutine(Coroutine routine)
-        {
-            EngineLoop.StopCoroutines(this, c => c == routine);
-        }
-
         public void StopAllCoroutines()
         {
             EngineLoop.StopCoroutines(this, c => true);

@@ -68,26 +68,17 @@ namespace UnityEngine
             return (T)FindObjectOfType(typeof(T));
         }
 
-        public static Object[] FindObjectsOfType(Type type)
-        {
-            return Live(type).ToArray();
-        }
-
         public static T[] FindObjectsOfType<T>() where T : Object
         {
             return Live(typeof(T)).Cast<T>().ToArray();
         }
 
-        public static Object Instantiate(Object original) { return Clone(original, null, false, Vector3.zero, Quaternion.identity); }
-        public static Object Instantiate(Object original, Transform parent) { return Clone(original, parent, false, Vector3.zero, Quaternion.identity); }
-        public static Object Instantiate(Object original, Vector3 position, Quaternion rotation) { return Clone(original, null, true, position, rotation); }
-        public static Object Instantiate(Object original, Vector3 position, Quaternion rotation, Transform parent) { return Clone(original, parent, true, position, rotation); }
+        public static Object Instantiate(Object original) { return Clone(original, false, Vector3.zero, Quaternion.identity); }
+        public static Object Instantiate(Object original, Vector3 position, Quaternion rotation) { return Clone(original, true, position, rotation); }
         public static T Instantiate<T>(T original) where T : Object { return (T)Instantiate((Object)original); }
-        public static T Instantiate<T>(T original, Transform parent) where T : Object { return (T)Instantiate((Object)original, parent); }
         public static T Instantiate<T>(T original, Vector3 position, Quaternion rotation) where T : Object { return (T)Instantiate((Object)original, position, rotation); }
-        public static T Instantiate<T>(T original, Vector3 position, Quaternion rotation, Transform parent) where T : Object { return (T)Instantiate((Object)original, position, rotation, parent); }
 
-        static Object Clone(Object original, Transform parent, bool place, Vector3 position, Quaternion rotation)
+        static Object Clone(Object original, bool place, Vector3 position, Quaternion rotation)
         {
             if (Dead(original))
                 throw new ArgumentException("The Object you want to instantiate is null.");
@@ -105,13 +96,8 @@ namespace UnityEngine
                     CopyFields(pair.Key, pair.Value, map);
             copy.name = source.name + "(Clone)";
             Transform t = copy.transform;
-            if (parent == null)
-            {
-                t.localPosition = source.transform.position;
-                t.localRotation = source.transform.rotation;
-            }
-            else
-                t.SetParentInternal(parent, false);
+            t.localPosition = source.transform.position;
+            t.localRotation = source.transform.rotation;
             if (place)
             {
                 t.position = position;
@@ -173,13 +159,11 @@ namespace UnityEngine
             return value;
         }
 
-        public static void Destroy(Object obj, float t = 0f)
+        public static void Destroy(Object obj)
         {
             if (Dead(obj))
                 return;
-            if (t > 0f)
-                EngineLoop.After(t, null, () => Destroy(obj));
-            else if (obj is GameObject)
+            if (obj is GameObject)
                 ((GameObject)obj).DestroyTree();
             else if (obj is Component)
                 ((Component)obj).DestroyComponent();

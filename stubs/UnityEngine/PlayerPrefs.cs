@@ -49,10 +49,10 @@ namespace UnityEngine
             Prefs[key] = value.ToString(CultureInfo.InvariantCulture);
         }
 
-        public static float GetFloat(string key, float defaultValue = 0f)
+        public static float GetFloat(string key)
         {
             float value;
-            return float.TryParse(GetString(key, null), NumberStyles.Float, CultureInfo.InvariantCulture, out value) ? value : defaultValue;
+            return float.TryParse(GetString(key, null), NumberStyles.Float, CultureInfo.InvariantCulture, out value) ? value : 0f;
         }
 
         public static void SetFloat(string key, float value)

@@ -53,7 +53,6 @@ namespace UnityEngine
                 }
                 return new Vector3(Wrap(ax * Deg), Wrap(ay * Deg), Wrap(az * Deg));
             }
-            set { this = Euler(value); }
         }
 
         static float Wrap(float a)
@@ -83,17 +82,6 @@ namespace UnityEngine
             t = Mathf.Clamp01(t);
             float s = Dot(a, b) < 0f ? -1f : 1f;
             return Normalize(new Quaternion(a.x + (s * b.x - a.x) * t, a.y + (s * b.y - a.y) * t, a.z + (s * b.z - a.z) * t, a.w + (s * b.w - a.w) * t));
-        }
-
-        public static Quaternion Slerp(Quaternion a, Quaternion b, float t)
-        {
-            t = Mathf.Clamp01(t);
-            float d = Dot(a, b), s = d < 0f ? -1f : 1f;
-            d = Math.Abs(d);
-            if (d > 0.9995f)
-                return Lerp(a, b, t);
-            double th = Math.Acos(d), sa = Math.Sin((1 - t) * th) / Math.Sin(th), sb = s * Math.Sin(t * th) / Math.Sin(th);
-            return Normalize(new Quaternion((float)(a.x * sa + b.x * sb), (float)(a.y * sa + b.y * sb), (float)(a.z * sa + b.z * sb), (float)(a.w * sa + b.w * sb)));
         }
 
         public static Quaternion LookRotation(Vector3 forward)

@@ -31,7 +31,6 @@ namespace UnityEngine
                 }
                 return sharedMaterial;
             }
-            set { sharedMaterial = value; }
         }
     }
 }

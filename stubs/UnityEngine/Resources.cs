@@ -28,11 +28,6 @@ namespace UnityEngine
             loaded.Clear();
         }
 
-        public static T Load<T>(string path) where T : Object
-        {
-            return Load(path, typeof(T)) as T;
-        }
-
         public static Object Load(string path)
         {
             return Load(path, typeof(Object));

@@ -5,8 +5,7 @@ namespace UnityEngine
     {
         Force,
         Acceleration,
-        Impulse,
-        VelocityChange
+        Impulse
     }
 
     public class Rigidbody : Component

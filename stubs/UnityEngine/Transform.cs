@@ -25,10 +25,10 @@ namespace UnityEngine
             return children[index];
         }
 
-        public void SetParent(Transform parent, bool worldPositionStays = true)
+        public void SetParent(Transform parent)
         {
             bool wasActive = gameObject.activeInHierarchy;
-            SetParentInternal(parent, worldPositionStays);
+            SetParentInternal(parent, true);
             if (wasActive != gameObject.activeInHierarchy)
                 gameObject.RefreshTree();
         }
@@ -73,7 +73,6 @@ namespace UnityEngine
         public Vector3 eulerAngles
         {
             get { return rotation.eulerAngles; }
-            set { rotation = Quaternion.Euler(value); }
         }
 
         public Vector3 localEulerAngles
@@ -81,10 +80,6 @@ namespace UnityEngine
             get { return localRotation.eulerAngles; }
             set { localRotation = Quaternion.Euler(value); }
         }
-
-        public Vector3 forward { get { return rotation * Vector3.forward; } }
-        public Vector3 right { get { return rotation * Vector3.right; } }
-        public Vector3 up { get { return rotation * Vector3.up; } }
 
         public Vector3 TransformPoint(Vector3 position)
         {
@@ -96,11 +91,6 @@ namespace UnityEngine
         {
             Vector3 p = Quaternion.Inverse(localRotation) * ((parentTransform == null ? position : parentTransform.InverseTransformPoint(position)) - localPosition);
             return new Vector3(Div(p.x, localScale.x), Div(p.y, localScale.y), Div(p.z, localScale.z));
-        }
-
-        public Vector3 TransformDirection(Vector3 direction)
-        {
-            return rotation * direction;
         }
 
         public void LookAt(Transform target)

@@ -36,7 +36,6 @@ namespace UnityEngine
                 Task.Run(() => Send(form));
         }
 
-        public bool isDone { get { return done; } }
         public string error { get; private set; }
         public byte[] bytes { get; private set; }
         public string text { get { return bytes == null ? "" : Encoding.UTF8.GetString(bytes); } }

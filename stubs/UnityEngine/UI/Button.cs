@@ -15,7 +15,6 @@ namespace UnityEngine.UI
         public ButtonClickedEvent onClick
         {
             get { return events.GetValue(this, b => new ButtonClickedEvent()); }
-            set { events.AddOrUpdate(this, value); }
         }
     }
 }
