@@ -258,7 +258,7 @@ public class CheckpointTests : Scene
     }
 
     [Fact]
-    public void FireLightsForTheNextTwoIndexesAndGoesOutForItsOwn()
+    public void FireLightsForTheNextTwoIndexesGoesOutForItsOwnAndRestartsAsAtTheStart()
     {
         Stage(true);
         CheckpointWithFire[] f = Enumerable.Range(0, 4).Select(i => Zone<CheckpointWithFire>(i, 10 + 10 * i)).ToArray();
@@ -268,5 +268,7 @@ public class CheckpointTests : Scene
         Assert.Equal(new[] { false, true, true, false }, f.Select(c => Fire(c).isPlaying));
         Exit(f[0], car); Enter(f[1], car); Seconds(1.2f);
         Assert.Equal(new[] { false, false, true, true }, f.Select(c => Fire(c).isPlaying));
+        GameManager.Instance.RestartGame();
+        Assert.Equal(new[] { true, true, false, false }, f.Select(c => Fire(c).isPlaying));
     }
 }

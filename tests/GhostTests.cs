@@ -85,12 +85,19 @@ public class GhostTests : Scene
         return port;
     }
 
-    [Fact]
-    public void AWonDriveIsSavedAsAGhost()
+    [Theory, InlineData(false), InlineData(true)]
+    public void AWonDriveIsSavedAsAGhost(bool afterRestart)
     {
         Car car = Ghostly(true);
         GameFinishMonitor finish = Zone<GameFinishMonitor>(20);
         LoadAndStart();
+        for (int x = 1; afterRestart && x <= 30; x++)
+        {
+            car.transform.position = new Vector3(-x, 0, 0);
+            Seconds(0.1f);
+        }
+        if (afterRestart)
+            GameManager.Instance.RestartGame();
         for (int x = 1; x <= 10; x++)
         {
             car.transform.position = new Vector3(x, 0, 0);
@@ -101,7 +108,8 @@ public class GhostTests : Scene
         Assert.Equal(LevelEndStatus.WIN, GameManager.Instance.GameResult);
         GhostRecordsTable ghost = Serializer.Deserialize<GhostRecordsTable>(File.ReadAllBytes(Saved));
         GhostRecord[] d = ghost.Data;
-        Assert.True(ghost.Count >= 10 && ghost.Time > 1);
+        Assert.True(ghost.Count >= 10 && ghost.Time > 1 && d[0].FrameTime < 0.1f);
+        Assert.Single(UnityEngine.Object.FindObjectsOfType<GhostRecorder>());
         Assert.Equal(ghost.Time, d[ghost.Count - 1].FrameTime);
         Assert.Equal(20, d[ghost.Count - 1].BodyPosition_x);
         Assert.All(d.Skip(1).Select((r, i) => r.FrameTime > d[i].FrameTime && r.BodyPosition_x >= d[i].BodyPosition_x), Assert.True);

@@ -113,6 +113,8 @@ namespace CyroRex
 				Destroy(_ghostCar.gameObject);
 				_ghostCar = null;
 			}
+			if(currentGhostRecorder)
+				Destroy(currentGhostRecorder);
 
 			FollowIndicator.Instance.carIndicator.DisableWorldTarget();
 

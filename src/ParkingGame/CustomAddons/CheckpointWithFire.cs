@@ -241,6 +241,7 @@ namespace ParkingGame.CustomAddons
         {
             base.ResetObjectState();
             _enableWaterCannon = false;
+            EnableFireParticles = false;
 
             MakeSpriteTransparentWithGameRecorderState mat = FindObjectOfType<MakeSpriteTransparentWithGameRecorderState>();
             if (mat && mat.isTransparent)

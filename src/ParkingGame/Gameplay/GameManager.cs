@@ -89,9 +89,8 @@ namespace ParkingGame.Gameplay
                 EndGameAnimation.Cancel();
             foreach (LevelElement element in FindObjectsOfType<LevelElement>())
                 element.ResetObjectState();
-            PlaceVehicle();
-            ElapsedTime = PenaltyTime = 0;
             Raise(GameRestart);
+            LoadLevel();
             StartGame();
         }
 
