@@ -78,6 +78,7 @@ public class ForkliftCheckpointStateRecorder : MonoBehaviour, IObjectStateRecord
         {
             checkpointVisitRecorded = false;
         }
+        checkpointState.scriptEnabledChanges.RemoveToTime(time);
         lastEnabledValue = checkpoint.enabled;
         lastIsActive = checkpoint.isActive;
 

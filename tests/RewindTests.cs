@@ -118,6 +118,22 @@ public class RewindTests : Scene
         float gateNow = gate.transform.localPosition.z;
         Rewind(then + 0.6f);
         Assert.InRange(gate.transform.localPosition.z, gateNow + 0.5f, gateThen - 0.5f);
+
+        // The forklift rewound to before its lift and lifted later; a second rewind lands between the two lifts.
+        GameStateRecorder.Instance.StopRewind();
+        Park(truck, car);
+        Park(fire, car);
+        Park(forklift, car, 3.2f);
+        float lifted = GameManager.Instance.ElapsedTime;
+        Rewind(lifted - 3);
+        GameStateRecorder.Instance.StopRewind();
+        Seconds(1);
+        Park(forklift, car, 3.2f);
+        Rewind(lifted + 0.2f);
+        GameStateRecorder.Instance.StopRewind();
+        Assert.True(!forklift.IsVisited && forklift.enabled);
+        Park(forklift, car, 3.2f);
+        Assert.True(forklift.IsVisited);
     }
 
     [Fact]
