@@ -1,4 +1,5 @@
 using ParkingGame.UI;
+using UnityEngine.UI;
 
 namespace ParkingGame.Cameras
 {
@@ -6,5 +7,12 @@ namespace ParkingGame.Cameras
     {
         public CameraType cameraType;
         public RelativeCameraPosition cameraPosition;
+
+        protected override void HandlePressed(Button button)
+        {
+            ToggleView toggleView = FindObjectOfType<ToggleView>();
+            if (toggleView != null)
+                toggleView.ChangeCamera(cameraType, cameraPosition);
+        }
     }
 }
