@@ -79,6 +79,8 @@ public class ForkliftCheckpointStateRecorder : MonoBehaviour, IObjectStateRecord
             checkpointVisitRecorded = false;
         }
         checkpointState.scriptEnabledChanges.RemoveToTime(time);
+        checkpointState.isActiveChanges.RemoveToTime(time);
+        checkpointState.playedAnimationChanges.RemoveToTime(time);
         lastEnabledValue = checkpoint.enabled;
         lastIsActive = checkpoint.isActive;
 

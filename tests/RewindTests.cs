@@ -134,6 +134,18 @@ public class RewindTests : Scene
         Assert.True(!forklift.IsVisited && forklift.enabled);
         Park(forklift, car, 3.2f);
         Assert.True(forklift.IsVisited);
+
+        // Rewound to before the last two lifts, parked after them; a rewind into the second lift, with this drive's car away, leaves the forklift down.
+        Rewind(lifted - 2.4f);
+        GameStateRecorder.Instance.StopRewind();
+        Seconds(3);
+        Park(forklift, car, 3.2f);
+        Rewind(lifted - 0.4f);
+        GameStateRecorder.Instance.StopRewind();
+        Seconds(3);
+        Assert.False(forklift.IsVisited || forklift.isActive || lift.isLifted);
+        Park(forklift, car, 3.2f);
+        Assert.True(forklift.IsVisited);
     }
 
     [Fact]
