@@ -117,17 +117,43 @@ public class GhostTests : Scene
         Assert.Equal(File.ReadAllBytes(Saved), GhostManager.Instance.LoadFromFile(".bin"));
     }
 
+    // Without a recorder (nothing asked to record) the level still ends and nothing is saved.
     [Theory]
-    [InlineData(0f, true)]
-    [InlineData(30f, false)]
-    public void AFailedLevelSavesAGhostOnlyWithoutABestTime(float best, bool saved)
+    [InlineData(0f, true, true)]
+    [InlineData(30f, true, false)]
+    [InlineData(0f, false, false)]
+    public void AFailedLevelSavesAGhostOnlyWithoutABestTime(float best, bool record, bool saved)
     {
-        Ghostly(true);
+        Ghostly(record);
+        GhostManager.Instance.saveOnGameFinish = true;
         LoadAndStart();
         GameManager.Instance.CurrentScoreData.TimeBest = best;
         Seconds(0.5f);
         GameManager.Instance.PlayEndGameAnimation(GameResult.Failed);
         Assert.Equal(saved, File.Exists(Saved));
+        Assert.Equal(GameState.Finished, GameManager.Instance.GameState);
+    }
+
+    // A recording started again after a save holds only its own records, timed from its start in independent
+    // mode; one longer than the 6000 records the recorder holds keeps its first 6000.
+    [Fact]
+    public void ARecordingStartedAgainSavesOnlyItsOwnDrive()
+    {
+        Car car = Ghostly(true);
+        LoadAndStart();
+        Seconds(1);
+        GhostRecorder recorder = car.GetComponent<GhostRecorder>();
+        recorder.Save();
+        recorder.Record(true);
+        Seconds(1);
+        recorder.Save();
+        GhostRecordsTable ghost = Serializer.Deserialize<GhostRecordsTable>(File.ReadAllBytes(Saved));
+        Assert.InRange(ghost.Count, 8, 12);
+        Assert.All(ghost.Data, r => Assert.InRange(r.FrameTime, 0, 1.05f));
+        recorder.Record(false);
+        Seconds(730);
+        recorder.Save();
+        Assert.Equal(6000, Serializer.Deserialize<GhostRecordsTable>(File.ReadAllBytes(Saved)).Count);
     }
 
     [Fact]
@@ -141,7 +167,7 @@ public class GhostTests : Scene
     }
 
     // Plain: plays from the start and its end fails the level; with a GhostTrigger: the car entering it
-    // (or delayStart) starts it, and the ghost entering a GhostGameOverTrigger fails the level.
+    // (a collider on its root) or delayStart starts it, and the ghost entering a GhostGameOverTrigger fails the level.
     [Theory]
     [InlineData(0f, false)]
     [InlineData(0f, true)]
@@ -161,7 +187,7 @@ public class GhostTests : Scene
             Seconds(0.5f);
             Assert.Equal(GhostPlayer.State.idle, ghost.state);
             if (delay == 0)
-                Enter(gate, car);
+                gate.gameObject.SendMessage("OnTriggerEnter", car.gameObject.AddComponent<BoxCollider>());
             for (int i = 0; i < 100 && ghost.state == GhostPlayer.State.idle; i++)
                 EngineLoop.Step();
             start = Elapsed;
@@ -195,6 +221,14 @@ public class GhostTests : Scene
         GhostPlayer ghost = Replay(Table(2, new float[10], Steps(10, 1)), 1.25f);
         Assert.Equal(5 * Elapsed, ghost.transform.position.x, 0.01f);
         Assert.Equal(GameState.Playing, GameManager.Instance.GameState);
+    }
+
+    [Fact]
+    public void AOneRecordGhostStandsAtItsRecord()
+    {
+        Ghostly();
+        GhostPlayer ghost = Replay(Table(2, new[] { 0.5f }), 0.1f);
+        Assert.Equal(5, ghost.transform.position.x);
     }
 
     [Fact]

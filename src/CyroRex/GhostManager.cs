@@ -92,6 +92,7 @@ namespace CyroRex
 
 		void OnDestroy()
 		{
+			ServerConnect.FailedWhenConnectingWithServer -= HandleFailedWhenConnectingWithServer;
 			if(ParkingGame.Gameplay.GameManager.Instance)
 			{
 				ParkingGame.Gameplay.GameManager.Instance.GameStarted -= HandleGameStarted;
@@ -110,7 +111,7 @@ namespace CyroRex
 		{
 			if(_ghostCar)
 			{
-				Destroy(_ghostCar.gameObject);
+				DestroyCurrentGhost();
 				_ghostCar = null;
 			}
 			if(currentGhostRecorder)
@@ -167,7 +168,7 @@ namespace CyroRex
 		/// </summary>
 		private void HandleGameFinished ()
 		{
-			if(saveOnGameFinish)
+			if(saveOnGameFinish && currentGhostRecorder)
 			{			
 				ParkingGame.Scoring.LevelScoreData saveData = ParkingGame.Gameplay.GameManager.Instance.CurrentScoreData;
 				
@@ -271,6 +272,7 @@ namespace CyroRex
 
 			if(saveOnServer)
 			{
+                ServerConnect.FailedWhenConnectingWithServer -= HandleFailedWhenConnectingWithServer;
                 ServerConnect.FailedWhenConnectingWithServer += HandleFailedWhenConnectingWithServer;
 				ServerConnect.UploadFile(docsPath, filename, fileExtension, "application/bin");
 			}

@@ -338,14 +338,15 @@ namespace CyroRex
 			
 			if (ghostData.Length > 0)
 			{
+				GhostRecord next = ghostData.Length > 1 ? ghostData[1] : ghostData[0];
 				// position
 				currentTargetBodyPosition = new Vector3(ghostData[0].BodyPosition_x, ghostData[0].BodyPosition_y, ghostData[0].BodyPosition_z);
-				nextTargetBodyPosition = new Vector3(ghostData[1].BodyPosition_x, ghostData[1].BodyPosition_y, ghostData[1].BodyPosition_z);
+				nextTargetBodyPosition = new Vector3(next.BodyPosition_x, next.BodyPosition_y, next.BodyPosition_z);
 				bodyTrans.position = currentTargetBodyPosition;
 				
 				// rotation
 				currentTargetBodyRotation = new Quaternion(ghostData[0].BodyRotation_x, ghostData[0].BodyRotation_y, ghostData[0].BodyRotation_z, ghostData[0].BodyRotation_w);
-				nextTargetBodyRotation = new Quaternion(ghostData[1].BodyRotation_x, ghostData[1].BodyRotation_y, ghostData[1].BodyRotation_z, ghostData[1].BodyRotation_w);
+				nextTargetBodyRotation = new Quaternion(next.BodyRotation_x, next.BodyRotation_y, next.BodyRotation_z, next.BodyRotation_w);
 				bodyTrans.rotation = currentTargetBodyRotation;
 				
 				// wheels rotation 
@@ -393,6 +394,8 @@ namespace CyroRex
 				OnPlaybackStarted();
 			}
 			elapsedTimeExtra = GameManager.Instance.ElapsedTime;
+			lastElapsed = GameManager.Instance.ElapsedTime;
+			extraSpeedOffset = 0f;
 		}
 
 		private void Awake()
@@ -432,7 +435,7 @@ namespace CyroRex
 					
 					if(!getLastGhostPosition)
 					{
-						ghostDataLastIndex = GetGhostDataIndex(ghostData.Length - 1);
+						ghostDataLastIndex = GetGhostDataIndex(loadedGhostData.Time);
 						getLastGhostPosition = true;
 					}
 					
@@ -535,8 +538,12 @@ namespace CyroRex
 		
 		void LoadEndGameCamera()
 		{
-			tempCameraTransform = Instantiate(new GameObject()
+			if(tempCameraTransform != null)
+				Destroy(tempCameraTransform);
+			GameObject original = new GameObject();
+			tempCameraTransform = Instantiate(original
 			, cameraTransform.position, cameraTransform.rotation) as GameObject;
+			Destroy(original);
 			tempCameraTransform.name = "__cameraTransform";
 		}
 

@@ -26,6 +26,8 @@ namespace CyroRex
 		
 		private void AddRecord()
 		{
+			if (ghostDataIndex == ghostData.Length)
+				return;
 			ghostData[ghostDataIndex++] = new GhostRecord(
 				bodyTrans.position, 
 				bodyTrans.rotation, 
@@ -36,6 +38,8 @@ namespace CyroRex
 		
 		private  void AddRecordIndependent()
 		{
+			if (ghostDataIndex == ghostData.Length)
+				return;
 			ghostData[ghostDataIndex++] = new GhostRecord(
 				bodyTrans.position, 
 				bodyTrans.rotation, 
@@ -61,6 +65,7 @@ namespace CyroRex
 		{
 			recordGhostIndependent = _recordGhostIndependent;
 			state = State.record;
+			ghostDataIndex = 0;
 			
 			independentTime = GameManager.Instance.ElapsedTime;
 		}
@@ -75,7 +80,10 @@ namespace CyroRex
 			if (this.state == State.record)
 			{
 				state = State.end_record;
-				AddRecord();	// add last record
+				if (recordGhostIndependent)	// add last record
+					AddRecordIndependent();
+				else
+					AddRecord();
 				SaveToFile(ghostData, ghostDataIndex, saveOnServer);
 			}
 		}

@@ -10,7 +10,8 @@ namespace CyroRex
 
 		void OnTriggerEnter(Collider otherCollider)
 		{
-			if(otherCollider.transform.parent.transform.parent.name.Equals("Trailer"))
+			Transform parent = otherCollider.transform.parent;
+			if(parent != null && parent.parent != null && parent.parent.name.Equals("Trailer"))
 			{
 				return;
 			}

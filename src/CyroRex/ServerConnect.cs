@@ -102,6 +102,12 @@ namespace CyroRex
 			
 			yield return localFile;
 			
+			if (localFile.error != null)
+			{
+				OnConnectionFailed(localFile.error);
+				yield break;
+			}
+			
 			Debug.LogWarning(filePath + fileName + fileExtension);
 			
 			WWWForm postForm = new WWWForm();
@@ -124,7 +130,7 @@ namespace CyroRex
 			{
 				Debug.Log("Error during upload: " + upload.error);
 				
-				OnConnectionFailed(upload.text);
+				OnConnectionFailed(upload.error);
 			}
 		}
 	}
