@@ -95,6 +95,7 @@ public class FollowIndicator : MonoBehaviour
 			GameManager.Instance.EndGameAnimationStarted -= HandleEndGameAnimationStarted;
 			GameManager.Instance.VehicleLoaded -= Init;
 			GameManager.Instance.GameStarted -= Instance_GameStarted;
+			GameManager.Instance.GameRestart -= Instance_GameRestart;
 		}
 
 		if(roundProgressVisibility)
@@ -145,11 +146,12 @@ public class FollowIndicator : MonoBehaviour
         {
             CyroRex.GhostManager.Instance.GhostLoaded += HandleGhostLoaded;
         }
-        if (CyroRex.GhostManager.Instance.IsLoaded)
+        if (CyroRex.GhostManager.Instance != null && CyroRex.GhostManager.Instance.IsLoaded)
         {
             HandleGhostLoaded();
         }
         GameManager.Instance.EndGameAnimationStarted += HandleEndGameAnimationStarted;
+		GameManager.Instance.GameStarted -= Instance_GameStarted;
 		GameManager.Instance.GameStarted += Instance_GameStarted;
         GameManager.Instance.GameRestart += Instance_GameRestart;
 

@@ -5,14 +5,13 @@ public class GameObjectAnimation : MonoBehaviour
     public Vector3 startPosition;
     public Vector3 endPosition;
     public float animationTime = 0.5f;
-    public bool toggle; // Play at the end plays back (MessageBubble's slide in, then out)
 
     float progress;
     float direction;
 
     public void Play()
     {
-        direction = toggle && direction == 0 && progress == 1 ? -1 : 1;
+        direction = 1;
     }
 
     public void PlayReverse()

@@ -45,7 +45,7 @@ public class MessageBubble : MonoBehaviour
     System.Collections.IEnumerator DisplayBubble(string text, float duration)
     {
         yield return new WaitForSeconds(duration + offscreenAnimation.animationTime);
-        offscreenAnimation.Play();
+        offscreenAnimation.PlayReverse();
         idleAnimation.Stop();
     }
 }

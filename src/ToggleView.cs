@@ -46,6 +46,9 @@ public class ToggleView : ButtonCommand
         init = false;
         counter = 0;
 
+        if (views.Count == 0)
+            return;
+
         ParkingGame.Cameras.CameraSettingsManager.Instance.ChangeCameraType(views[counter].cameraType);
 
         if (views[counter].cameraType == ParkingGame.Cameras.CameraType.Outside)

@@ -114,6 +114,9 @@ public class ExBorderAnimation : MonoBehaviour
             elapsedTime = Time.realtimeSinceStartup - startTime;
             yield return 0;
         } while (elapsedTime < animationTime);
+
+        borderCol.a = alphaEnd;
+        border.color = borderCol;
     }
 
     public IEnumerator AlphaFrom()
@@ -129,6 +132,9 @@ public class ExBorderAnimation : MonoBehaviour
             elapsedTime = Time.realtimeSinceStartup - startTime;
             yield return 0;
         } while (elapsedTime < animationTime);
+
+        borderCol.a = alphaStart;
+        border.color = borderCol;
     }
 
     IEnumerator AlphaPingPong()

@@ -49,7 +49,7 @@ public class AdTests : Scene
         Assert.True(p.IsVideoAvailable());
         p.ShowVideoForCoin("shop");
         SDK.Deliver("video", 2);
-        Assert.Equal(new[] { "click AR", "adFail", "display AS", "end", "videoCached AS" }, log);
+        Assert.Equal(new[] { "click AS", "adFail", "display AS", "end", "videoCached AS" }, log);
         EngineLoop.Step();
         Assert.Equal(new[] { "hide", "watched 1" }, log.GetRange(5, log.Count - 5));
         Assert.Equal(new[] { "InitSdk(app)", "ShowBanner(small,320,50,1)", "KillBanner()", "LoadInterstitial(inter)", "LoadInterstitial(inter)",
@@ -128,7 +128,8 @@ public class AdTests : Scene
         ValvitixAdsProvider p = MakeValvitix();
         p.ShowBanner(BannerPosition.up_left);
         p.ShowBanner(BannerPosition.bottom_right);
-        Assert.Equal(new[] { "ShowSmallBannerWithSpecificPosition(20,0,728,90)", "ShowSmallBannerWithSpecificPosition(20,350,728,90)" }, ValvitixBanner.Instance.Calls);
+        p.ShowBanner(BannerPosition.up_center);
+        Assert.Equal(new[] { "ShowSmallBannerWithSpecificPosition(20,0,728,90)", "ShowSmallBannerWithSpecificPosition(20,350,728,90)", "ShowSmallBannerWithSpecificPosition(20,0,728,90)" }, ValvitixBanner.Instance.Calls);
     }
 
     AppOnboardProvider MakeAppOnboard()

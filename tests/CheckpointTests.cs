@@ -202,6 +202,11 @@ public class CheckpointTests : Scene
         Near(87.1f, tip.eulerAngles.y);
         Enter(c, car); Seconds(1.2f);
         Near(ghost ? 270.9f : 0, tip.eulerAngles.y);
+        // Its holder gone, a restart leaves the arrow on the car.
+        UnityEngine.Object.Destroy(holder);
+        EngineLoop.Step();
+        GameManager.Instance.RestartGame();
+        Assert.Same(car.transform, tip.parent.parent);
     }
 
     [Fact]

@@ -93,7 +93,6 @@ public class HudTests : Scene
         BoxCollider box = slide.AddComponent<BoxCollider>();
         bubble.offscreenAnimation = slide.AddComponent<GameObjectAnimation>();
         bubble.offscreenAnimation.startPosition = Vector3.forward;
-        bubble.offscreenAnimation.toggle = true;
         bubble.idleAnimation = Child(slide, "Idle").AddComponent<GameObjectAnimation>();
         EngineLoop.Step();
         bubble.DisplayMessage("Hello", 1);
@@ -108,10 +107,11 @@ public class HudTests : Scene
     // A follow-the-car level: the indicator HUD, FollowVehicleFinish and a ghost standing still.
     Car car;
 
-    FollowIndicator FollowLevel()
+    FollowIndicator FollowLevel(bool ghosts = true)
     {
         car = Level();
-        Add<GhostManager>();
+        if (ghosts)
+            Add<GhostManager>();
         FollowIndicator indicator = Add<FollowIndicator>();
         GameObject hud = indicator.gameObject;
         indicator.roundProgressVisibility = Child(hud, "Visibility").AddComponent<RoundProgress>();
@@ -127,7 +127,8 @@ public class HudTests : Scene
         GameManager.Instance.LoadLevel();
         Quaternion q = Quaternion.identity;
         GhostRecord still = new GhostRecord(Vector3.zero, q, q, q, 0);
-        GhostManager.Instance.LoadGhost(VehicleType.CAT660, new GhostRecordsTable(3, new[] { still, still, still }));
+        if (ghosts)
+            GhostManager.Instance.LoadGhost(VehicleType.CAT660, new GhostRecordsTable(3, new[] { still, still, still }));
         GameManager.Instance.StartGame();
         car.transform.position = Vector3.right * 10;
         return indicator;
@@ -151,6 +152,15 @@ public class HudTests : Scene
         Seconds(0.6f);
         Assert.False(indicator.IsEnabled);
         Assert.Equal(Vector3.zero, indicator.transform.localPosition);
+    }
+
+    [Fact]
+    public void AFollowLevelWithoutAGhostManagerShowsTheIndicator()
+    {
+        FollowIndicator indicator = FollowLevel(false);
+        Seconds(1);
+        Assert.True(indicator.IsEnabled);
+        Assert.Equal(0.5f, indicator.Progress);
     }
 
     [Fact]

@@ -191,6 +191,15 @@ public class LevelObjectTests : Scene
         GameManager.Instance.RestartGame();
         Assert.Equal(0f, Y(gate), 3);
         Assert.Equal(0f, Y(random), 3);
+
+        // A gate moving across zero, as a random move or a rewound one may.
+        PortScriptAnimations slide = Add<PortScriptAnimations>();
+        slide.animationSpeed = 1;
+        slide.startingValue = slide.currentValue = -5;
+        slide.desiredValue = 5;
+        slide.TriggerStartGateAnimation();
+        Seconds(1.1f);
+        Assert.Equal(5, slide.transform.localPosition.z);
     }
 
     [Fact]
@@ -206,6 +215,9 @@ public class LevelObjectTests : Scene
         Seconds(2);
         Assert.Equal(90f, Y(gate), 3);
         traffic.position = Vector3.zero;
+        Seconds(2);
+        Assert.Equal(0f, Y(gate), 3);
+        traffic.position = gate.transform.position + Vector3.right * 0.8f;
         Seconds(2);
         Assert.Equal(0f, Y(gate), 3);
         traffic.position = gate.transform.position;

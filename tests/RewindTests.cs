@@ -204,6 +204,21 @@ public class RewindTests : Scene
         Assert.Equal(25.5f, at(2.55f), 0.01);
         Assert.Equal(30, at(3), 0.01);
         Assert.Equal(21, at(0), 0.01);
+
+        // The crane's light on at 1 and off at 2, rewound to 0.5 and played on with it off: it stays off at 1.5.
+        var crane = Recorded(Parts(AddCheckpoint<CheckpointForCrane>(0, Vector3.zero), "lightGO"));
+        var addons = crane.GetComponent<CheckpointStateRecorderCustomAddons>();
+        crane.IsVisited = true;
+        foreach (var (time, light) in new[] { (0f, false), (1f, true), (2f, false) })
+        {
+            crane.EnableLight = light;
+            addons.RecordFrame(time);
+        }
+        addons.SetFrame(0.5f);
+        addons.StopRewind(0.5f);
+        addons.RecordFrame(1);
+        addons.SetFrame(1.5f);
+        Assert.False(crane.EnableLight);
     }
 
     [Fact]

@@ -50,6 +50,11 @@ namespace GameStateRecording
             lastEnabledValue = false;
             checkpointVisitRecorded = false;
             checkpointState.scriptEnabledChanges.RemoveToTime(0);
+            if (checkpointState.isAttachedAddonEnabled != null)
+            {
+                checkpointState.isAttachedAddonEnabled.RemoveToTime(0);
+                lastSavedAdditionalVal = checkpointState.isAttachedAddonEnabled.GetValue(0);
+            }
         }
 
         public void InitObject(float bufferLengthSeconds)
@@ -85,6 +90,11 @@ namespace GameStateRecording
 
             checkpointState.scriptEnabledChanges.RemoveToTime(time);
             lastEnabledValue = checkpoint.enabled;
+            if (checkpointState.isAttachedAddonEnabled != null)
+            {
+                checkpointState.isAttachedAddonEnabled.RemoveToTime(time);
+                lastSavedAdditionalVal = checkpointState.isAttachedAddonEnabled.GetValue(time);
+            }
         }
 
         bool lastEnabledValue;

@@ -112,6 +112,8 @@ namespace ParkingGame
             if (GameManager.Instance != null)
             {
                 GameManager.Instance.LevelLoaded -= HandleLevelLoaded;
+                GameManager.Instance.GameFinished -= HandleGameFinished;
+                GameManager.Instance.GameRestart -= HandleGameFinished;
             }
         }
 

@@ -111,7 +111,7 @@ namespace PortCustoms
         {
             while (true)
             {
-                numberOfCollidersInTrigger = Physics.OverlapBoxNonAlloc(boxCenter, boxSize, results, this.transform.rotation, layerMask);
+                numberOfCollidersInTrigger = Physics.OverlapBoxNonAlloc(boxCenter, boxSize / 2, results, this.transform.rotation, layerMask);
                 TriggerRightAnimation();
                 yield return new WaitForSeconds(0.5f);
             }

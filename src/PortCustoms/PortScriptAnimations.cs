@@ -294,7 +294,7 @@ namespace PortCustoms
         IEnumerator MoveGate(float beginValue, float valueToMoveTo)
         {
             float progress = 0;
-            progress = (Mathf.Abs(currentValue) - Mathf.Abs(beginValue)) / (Mathf.Abs(valueToMoveTo) - Mathf.Abs(beginValue));
+            progress = Mathf.InverseLerp(beginValue, valueToMoveTo, currentValue);
             isAnimating = true;
             OnAnimationStarted();
             while (progress < 1f)
