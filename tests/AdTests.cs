@@ -3,7 +3,7 @@ using UnityEngine;
 using Xunit;
 using SDK = AerServ.SDK;
 
-// J21 and J22: the plugin's providers run as a host would, the SDK stand-ins answering as the network or the user would.
+// The plugin's providers run as a host would, the SDK stand-ins answering as the network or the user would.
 public class AdTests : Scene
 {
     readonly List<string> log = new List<string>();

@@ -11,7 +11,7 @@ using PortCustoms;
 using UnityEngine;
 using Xunit;
 
-// J5 and J23: the level's state rewound through GameStateRecorder; level element parameters saved and loaded.
+// The level's state rewound through GameStateRecorder; level element parameters saved and loaded.
 public class RewindTests : Scene
 {
     // Fills a component's serialized scene references with new child objects, as the scene would.

@@ -1,4 +1,4 @@
-// Stand-in for Unity's UnityEngine.GameObject: components, active state, layer, tag, SendMessage; prefab assets per the stand-in contract.
+// Stand-in for Unity's UnityEngine.GameObject: components, active state, layer, tag, SendMessage; prefab assets (out of the scene, sent no messages).
 using System;
 using System.Collections.Generic;
 using System.Linq;
