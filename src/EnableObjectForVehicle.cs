@@ -5,8 +5,7 @@ public class EnableObjectForVehicle : MonoBehaviour {
 	public bool disableForSelected;
 
 	private void Awake(){
-		bool a = CheckVehicle();
-		gameObject.SetActive(a);
+		gameObject.SetActive(CheckVehicle());
 	}
 
 	private bool CheckVehicle()

@@ -48,7 +48,7 @@ public class SetGarageVehicleName : MonoBehaviour
         string alias;
         if (aliases.TryGetValue(vehicleType, out alias))
         {
-            label.Text = alias.ToString();
+            label.Text = alias;
         }
         else
         {

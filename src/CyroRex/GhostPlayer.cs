@@ -143,7 +143,7 @@ namespace CyroRex
 					nextGhostRecord = ghostData[ghostDataIndex + 1];
 					
 					if(!ghostDataWithoutFrameTime)
-						nextFrameProgress = (((float)time) - currentGhostRecord.FrameTime) / (nextGhostRecord.FrameTime - currentGhostRecord.FrameTime);
+						nextFrameProgress = (time - currentGhostRecord.FrameTime) / (nextGhostRecord.FrameTime - currentGhostRecord.FrameTime);
 						
 				}
 				else
@@ -296,9 +296,7 @@ namespace CyroRex
 			if (fileContent == null)
 				return null;
 
-			var record = Serializer.Deserialize<GhostRecordsTable>(fileContent);
-
-			return record;
+			return Serializer.Deserialize<GhostRecordsTable>(fileContent);
 		}
 
 		public bool LoadGhostDataFile()
