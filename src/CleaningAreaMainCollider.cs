@@ -3,7 +3,7 @@ using UnityEngine;
 [RequireComponent(typeof(Collider))]
 public class CleaningAreaMainCollider : MonoBehaviour
 {
-    int vehicleLayer;
+    int sandCleanerLayer;
     int cnt;
 
     public bool isTriggerd;
@@ -11,13 +11,13 @@ public class CleaningAreaMainCollider : MonoBehaviour
 
     void Start()
     {
-        vehicleLayer = LayerMask.NameToLayer("SandCleaner");
+        sandCleanerLayer = LayerMask.NameToLayer("SandCleaner");
         mainCollider = GetComponent<Collider>();
     }
 
     void OnTriggerEnter(Collider other)
     {
-        if (other.gameObject.layer == vehicleLayer)
+        if (other.gameObject.layer == sandCleanerLayer)
         {
             if (cnt == 0)
             {
@@ -31,7 +31,7 @@ public class CleaningAreaMainCollider : MonoBehaviour
 
     void OnTriggerExit(Collider other)
     {
-        if (other.gameObject.layer == vehicleLayer)
+        if (other.gameObject.layer == sandCleanerLayer)
         {
             cnt--;
             if (cnt <= 0)

@@ -328,9 +328,9 @@ namespace CyroRex
 			{
 
 				GameObject instance = Instantiate(prfb) as GameObject;
-				GhostPlayer critter = instance.GetComponentInChildren<GhostPlayer>();
-				critter.LoadGhostData(recordsTable);
-				this._ghostCar = critter;
+				GhostPlayer ghostPlayer = instance.GetComponentInChildren<GhostPlayer>();
+				ghostPlayer.LoadGhostData(recordsTable);
+				this._ghostCar = ghostPlayer;
 			}
 			else
 			{

@@ -243,10 +243,10 @@ namespace ParkingGame.CustomAddons
             _enableWaterCannon = false;
             EnableFireParticles = false;
 
-            MakeSpriteTransparentWithGameRecorderState mat = FindObjectOfType<MakeSpriteTransparentWithGameRecorderState>();
-            if (mat && mat.isTransparent)
+            MakeSpriteTransparentWithGameRecorderState mst = FindObjectOfType<MakeSpriteTransparentWithGameRecorderState>();
+            if (mst && mst.isTransparent)
             {
-                mat.SetState(GameStateRecorder.RecorderState.Recording);
+                mst.SetState(GameStateRecorder.RecorderState.Recording);
             }
         }
     }
